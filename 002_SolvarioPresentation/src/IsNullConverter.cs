@@ -1,0 +1,51 @@
+namespace Solvario.Presentation {
+	using System;
+	using System.Globalization;
+	using System.Windows;
+	using System.Windows.Data;
+
+	/// <summary>
+	/// Converts a value to <c>true</c>, if it is considered <c>null</c>.
+	/// </summary>
+	[ValueConversion(typeof(object), typeof(bool))]
+	public sealed class IsNullConverter : MarkupExtensionValueConverter<IsNullConverter, object, bool> {
+
+		#region Methods
+		/// <summary>
+		/// Called to convert a value.
+		/// </summary>
+		/// <param name="value">The value to convert.</param>
+		/// <param name="targetType">The target type.</param>
+		/// <param name="parameter">The optional parameter.</param>
+		/// <param name="culture">The target culture.</param>
+		/// <returns>The converted value.</returns>
+		protected override object OnConvert(object value, Type targetType, object parameter, CultureInfo culture) {
+
+			// Only a null reference yields true. DependencyProperty.UnsetValue and other
+			// placeholder objects are real instances, so they yield false.
+			return (value == null);
+		}
+
+		/// <summary>
+		/// Called to convert a value back.
+		/// </summary>
+		/// <param name="value">The value to convert back.</param>
+		/// <param name="targetType">The target type.</param>
+		/// <param name="parameter">The optional parameter.</param>
+		/// <param name="culture">The target culture.</param>
+		/// <returns>The converted back value.</returns>
+		/// <remarks>
+		/// This function is not supposed to be called. The default implementation
+		/// returns <see cref="DependencyProperty.UnsetValue"/>.
+		/// </remarks>
+		public override object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) {
+
+			// A bool cannot be mapped back to the object it came from, so UnsetValue reports that
+			// no value was produced. Overriding ConvertBack directly skips any casting of the
+			// incoming value.
+			return DependencyProperty.UnsetValue;
+		}
+
+		#endregion
+	}
+}
