@@ -71,7 +71,7 @@ namespace Solvario.Agents.Dispatcher
             DisposeObject();
         }
 
-        public Task Completion
+        public new Task Completion
         {
             get { return base.Completion; }
         }
@@ -153,10 +153,10 @@ namespace Solvario.Agents.Dispatcher
             }
 
             // Posted outside the lock. The flag is already set, so no second post can happen.
-            mInitializeActionBlock.Post(None.Instance);
+            mInitializeActionBlock.Post(Unit.Instance);
         }
 
-        private ActionBlock<None> _BuildInitializeActionBlock(Action initializeAction)
+        private ActionBlock<Unit> _BuildInitializeActionBlock(Action initializeAction)
         {
             var actionBlockOptions = new ExecutionDataflowBlockOptions()
             {
@@ -167,7 +167,7 @@ namespace Solvario.Agents.Dispatcher
                 TaskScheduler = mSchedulerPair.ExclusiveScheduler
             };
 
-            return new ActionBlock<None>(unit =>
+            return new ActionBlock<Unit>(unit =>
             {
                 if (initializeAction != null)
                     initializeAction();
@@ -256,7 +256,7 @@ namespace Solvario.Agents.Dispatcher
         private readonly ConcurrentExclusiveSchedulerPair mSchedulerPair;
         private readonly CancellationTokenSource mCancellationTokenSource = new CancellationTokenSource();
         private readonly HandlerEntry[] mHandlerEntries;
-        private readonly ActionBlock<None> mInitializeActionBlock;
+        private readonly ActionBlock<Unit> mInitializeActionBlock;
 
         private readonly Object mSyncIsInitialized = new Object();
         private volatile Boolean mIsInitialized = false;

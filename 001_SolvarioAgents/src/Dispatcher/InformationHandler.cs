@@ -40,9 +40,12 @@ namespace Solvario.Agents.Dispatcher
 
         private void _InvokeSync(TMessage message)
         {
+            AgentHooks.RaiseInformationHandlerStarted(_Agent, message, Callback);
+
             try
             {
                 Callback(message);
+                AgentHooks.RaiseInformationHandlerFinished(_Agent, message, Callback);
             }
             catch (Exception exception)
             {
@@ -61,6 +64,8 @@ namespace Solvario.Agents.Dispatcher
 
         private void _InvokeAsync(TMessage message)
         {
+            AgentHooks.RaiseInformationHandlerStarted(_Agent, message, AsyncCallback);
+
             // Returns before the async work finishes, so the block's parallelism limit covers only
             // the synchronous part of the handler.
             AsyncCallback(message).ContinueWith(task =>
@@ -70,6 +75,10 @@ namespace Solvario.Agents.Dispatcher
                     _HandleException(message, task.Exception.InnerException);
                     _CallInformationHandlerFailedHook(message, task.Exception.InnerException);
                 }
+                else
+                {
+                    AgentHooks.RaiseInformationHandlerFinished(_Agent, message, AsyncCallback);
+                }
 
                 _CallInformationHandlerCompletedHook(message);
             }, TaskContinuationOptions.ExecuteSynchronously);
@@ -77,6 +86,20 @@ namespace Solvario.Agents.Dispatcher
 
         private void _HandleException(Message message, Exception exception)
         {
+            AgentHooks.RaiseInformationHandlerFailed(_Agent, message, _Handler, exception);
+        }
+
+        private Delegate _Handler
+        {
+            get { return (Delegate)Callback ?? AsyncCallback; }
+        }
+
+        /// <summary>
+        /// The agent is the object the handler's delegate is bound to.
+        /// </summary>
+        private IAgent _Agent
+        {
+            get { return _Handler.Target as IAgent; }
         }
 
         private void _CallInformationHandlerFailedHook(Message message, Exception exception)

@@ -39,9 +39,12 @@ namespace Solvario.Agents.Dispatcher
 
         private void _InvokeSync(TMessage message)
         {
+            AgentHooks.RaiseMessageHandlerStarted(_Agent, message, Callback);
+
             try
             {
                 Callback(message);
+                AgentHooks.RaiseMessageHandlerFinished(_Agent, message, Callback);
             }
             catch (Exception exception)
             {
@@ -58,6 +61,8 @@ namespace Solvario.Agents.Dispatcher
 
         private void _InvokeAsync(TMessage message)
         {
+            AgentHooks.RaiseMessageHandlerStarted(_Agent, message, AsyncCallback);
+
             // Does not wait for the task, so the block can start the next message before this one
             // finishes.
             AsyncCallback(message).ContinueWith(task =>
@@ -67,6 +72,10 @@ namespace Solvario.Agents.Dispatcher
                     _HandleException(message, task.Exception.InnerException);
                     _CallMessageHandlerFailedHook(message, task.Exception.InnerException);
                 }
+                else
+                {
+                    AgentHooks.RaiseMessageHandlerFinished(_Agent, message, AsyncCallback);
+                }
 
                 _CallMessageHandlerCompletedHook(message);
             }, TaskContinuationOptions.ExecuteSynchronously);
@@ -74,6 +83,20 @@ namespace Solvario.Agents.Dispatcher
 
         private void _HandleException(Message message, Exception exception)
         {
+            AgentHooks.RaiseMessageHandlerFailed(_Agent, message, _Handler, exception);
+        }
+
+        private Delegate _Handler
+        {
+            get { return (Delegate)Callback ?? AsyncCallback; }
+        }
+
+        /// <summary>
+        /// The agent is the object the handler's delegate is bound to.
+        /// </summary>
+        private IAgent _Agent
+        {
+            get { return _Handler.Target as IAgent; }
         }
 
         private void _CallMessageHandlerFailedHook(Message message, Exception exception)

@@ -49,35 +49,59 @@ namespace Solvario.Agents.Dispatcher
 
         private void _InvokeSync(TMessage operation)
         {
+            AgentHooks.RaiseOperationHandlerStarted(_Agent, operation, Callback);
+
             try
             {
                 var result = Callback(operation);
                 operation.Complete(result);
+                AgentHooks.RaiseOperationHandlerFinished(_Agent, operation, Callback);
             }
-            catch (OperationCanceledException)
+            catch (OperationCanceledException exception)
             {
                 operation.CompleteCanceled();
+                AgentHooks.RaiseOperationHandlerFailed(_Agent, operation, Callback, exception);
             }
             catch (Exception exception)
             {
                 operation.CompleteFaulted(exception);
+                AgentHooks.RaiseOperationHandlerFailed(_Agent, operation, Callback, exception);
             }
         }
 
         private void _InvokeAsync(TMessage operation)
         {
+            AgentHooks.RaiseOperationHandlerStarted(_Agent, operation, AsyncCallback);
+
             AsyncCallback(operation).ContinueWith(task =>
             {
                 // Cancellation is checked before fault because a cancelled task is not also
                 // faulted.
                 if (task.IsCanceled == true)
+                {
                     operation.CompleteCanceled();
+                    AgentHooks.RaiseOperationHandlerFailed(_Agent, operation, AsyncCallback, new TaskCanceledException(task));
+                }
                 else
                 if (task.IsFaulted == true)
+                {
                     operation.CompleteFaulted(task.Exception.InnerException);
+                    AgentHooks.RaiseOperationHandlerFailed(_Agent, operation, AsyncCallback, task.Exception.InnerException);
+                }
                 else
+                {
                     operation.Complete(task.Result);
+                    AgentHooks.RaiseOperationHandlerFinished(_Agent, operation, AsyncCallback);
+                }
             }, TaskContinuationOptions.ExecuteSynchronously);
+        }
+
+        /// <summary>
+        /// The agent is the object the handler's delegate is bound to.
+        /// </summary>
+        private IAgent _Agent
+        {
+            get { return ((Delegate)Callback ?? AsyncCallback).Target as IAgent; }
         }
     }
 }
