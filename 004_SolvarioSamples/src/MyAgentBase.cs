@@ -2,7 +2,7 @@ namespace Solvario.Samples
 {
     using System;
     using Solvario.Agents;
-    using Microsoft.Practices.Unity;
+    using Unity;
 
     /// <summary>
     /// Connects each derived agent to the message bus so attribute-marked handlers receive

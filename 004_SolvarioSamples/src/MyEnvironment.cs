@@ -1,7 +1,7 @@
 namespace Solvario.Samples
 {
     using Solvario.Agents;
-    using Microsoft.Practices.Unity;
+    using Unity;
 
     public class MyEnvironment : RuntimeEnvironment
     {

@@ -2,7 +2,7 @@ namespace Solvario.Samples
 {
     using System.Threading;
     using Solvario.Agents;
-    using Microsoft.Practices.Unity;
+    using Unity;
 
     public sealed class MyFirstAgent : MyAgentBase<MyFirstAgentOptions>
     {

@@ -1,7 +1,7 @@
 namespace Solvario.Samples
 {
     using Solvario.Agents;
-    using Microsoft.Practices.Unity;
+    using Unity;
 
     public sealed class MyRuntime : Runtime<MyEnvironment>
     {

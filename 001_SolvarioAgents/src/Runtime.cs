@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace Solvario.Agents
+{
+    /// <summary>
+    /// Hosts a program's subsystems and their agents around one message bus, from Start to the
+    /// end of Shutdown.
+    /// </summary>
+    public abstract class Runtime<TEnvironment> : CompletableObject, IRuntime, IDisposable
+        where TEnvironment : RuntimeEnvironment
+    {
+        public TEnvironment Environment
+        {
+            get { return mEnvironment; }
+        }
+
+        /// <summary>
+        /// The bus comes first, because the environment hands it on to every agent.
+        /// </summary>
+        public void Start()
+        {
+            mMessageBus = new MessageBus();
+            mEnvironment = CreateEnvironment(this, mMessageBus);
+            OnStartup();
+        }
+
+        public void Publish(Message message)
+        {
+            mMessageBus.Publish(message);
+        }
+
+        public void Shutdown(Boolean discardAvailableMessages)
+        {
+            CompleteObject(discardAvailableMessages);
+        }
+
+        public void Wait()
+        {
+            Completion.Wait();
+        }
+
+        public void Dispose()
+        {
+            DisposeObject();
+        }
+
+        protected abstract TEnvironment CreateEnvironment(IRuntime runtime, IMessageBus messageBus);
+
+        protected void LoadSubsystem<TSubsystem>() where TSubsystem : Subsystem<TEnvironment>
+        {
+            var subsystem = (TSubsystem)Activator.CreateInstance(typeof(TSubsystem), mEnvironment);
+            subsystem.Load();
+
+            lock (mSubsystems)
+                mSubsystems.Add(subsystem);
+        }
+
+        protected virtual void OnStartup()
+        {
+        }
+
+        /// <summary>
+        /// Runs once, after every subsystem has completed.
+        /// </summary>
+        protected virtual void OnCleanup()
+        {
+        }
+
+        /// <summary>
+        /// One subsystem after the other, the last loaded first, so a subsystem loaded later,
+        /// which may use an earlier one, ends before it.
+        /// </summary>
+        protected override Task OnComplete(Boolean discardAvailableMessages)
+        {
+            List<Subsystem<TEnvironment>> subsystems;
+            lock (mSubsystems)
+                subsystems = new List<Subsystem<TEnvironment>>(mSubsystems);
+
+            subsystems.Reverse();
+
+            var completion = TaskHelper.Completed;
+            foreach (var subsystem in subsystems)
+            {
+                completion = completion.ContinueWith(t =>
+                {
+                    subsystem.Complete(discardAvailableMessages);
+                    return subsystem.Completion;
+                }, TaskContinuationOptions.ExecuteSynchronously).Unwrap();
+            }
+
+            return completion;
+        }
+
+        protected override void OnCompleted()
+        {
+            OnCleanup();
+        }
+
+        private readonly List<Subsystem<TEnvironment>> mSubsystems = new List<Subsystem<TEnvironment>>();
+        private MessageBus mMessageBus;
+        private TEnvironment mEnvironment;
+    }
+}
