@@ -92,40 +92,6 @@ namespace Solvario.Agents.Tests
             }
         }
 
-        private sealed class FirstSubsystem : Subsystem<BusEnvironment>
-        {
-            public FirstSubsystem(BusEnvironment environment) : base(environment)
-            {
-            }
-
-            protected override void OnLoad()
-            {
-                SpawnAgent<ConnectedAgent>(AgentOptions.Empty);
-            }
-
-            protected override void OnCleanup()
-            {
-                Environment.Log.Enqueue("first subsystem cleanup");
-            }
-        }
-
-        private sealed class SecondSubsystem : Subsystem<BusEnvironment>
-        {
-            public SecondSubsystem(BusEnvironment environment) : base(environment)
-            {
-            }
-
-            protected override void OnLoad()
-            {
-                SpawnAgent<LoneAgent>(AgentOptions.Empty);
-            }
-
-            protected override void OnCleanup()
-            {
-                Environment.Log.Enqueue("second subsystem cleanup");
-            }
-        }
-
         private sealed class SpawnSubsystem<TAgent> : Subsystem<BusEnvironment> where TAgent : Agent
         {
             public SpawnSubsystem(BusEnvironment environment) : base(environment)
@@ -135,6 +101,11 @@ namespace Solvario.Agents.Tests
             protected override void OnLoad()
             {
                 SpawnAgent<TAgent>(AgentOptions.Empty);
+            }
+
+            protected override void OnCleanup()
+            {
+                Environment.Log.Enqueue(typeof(TAgent).Name + " subsystem cleanup");
             }
         }
 
@@ -157,8 +128,8 @@ namespace Solvario.Agents.Tests
         {
             var runtime = new BusRuntime(r =>
             {
-                r.Load<FirstSubsystem>();
-                r.Load<SecondSubsystem>();
+                r.Load<SpawnSubsystem<ConnectedAgent>>();
+                r.Load<SpawnSubsystem<LoneAgent>>();
             });
             runtime.Start();
             return runtime;
@@ -197,8 +168,8 @@ namespace Solvario.Agents.Tests
 
             var expected = new[]
             {
-                "lone agent cleanup", "second subsystem cleanup",
-                "connected agent cleanup", "first subsystem cleanup", "runtime cleanup",
+                "lone agent cleanup", "LoneAgent subsystem cleanup",
+                "connected agent cleanup", "ConnectedAgent subsystem cleanup", "runtime cleanup",
             };
             Assert.Equal(expected, runtime.Environment.Log);
         }
