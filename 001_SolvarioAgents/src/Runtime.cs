@@ -21,14 +21,13 @@ namespace Solvario.Agents
         /// </summary>
         public void Start()
         {
-            mMessageBus = new MessageBus();
-            mEnvironment = CreateEnvironment(this, mMessageBus);
+            mEnvironment = CreateEnvironment(this, new MessageBus());
             OnStartup();
         }
 
         public void Publish(Message message)
         {
-            mMessageBus.Publish(message);
+            mEnvironment.MessageBus.Publish(message);
         }
 
         public void Shutdown(Boolean discardAvailableMessages)
@@ -99,7 +98,6 @@ namespace Solvario.Agents
         }
 
         private readonly List<Subsystem<TEnvironment>> mSubsystems = new List<Subsystem<TEnvironment>>();
-        private MessageBus mMessageBus;
         private TEnvironment mEnvironment;
     }
 }
