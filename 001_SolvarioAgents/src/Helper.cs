@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Linq;
 
 namespace Solvario.Agents
 {
@@ -23,14 +25,15 @@ namespace Solvario.Agents
         }
 
         /// <summary>
-        /// A null array reads as no arguments, so a failure's text never throws.
+        /// A null array reads as no arguments, so a failure's text never throws; the invariant
+        /// culture keeps each argument's text the same on every machine.
         /// </summary>
         public static String AsString(this Object[] values, String separator)
         {
             if (values == null)
                 return String.Empty;
 
-            return String.Join(separator, values);
+            return String.Join(separator, values.Select(value => Convert.ToString(value, CultureInfo.InvariantCulture)));
         }
     }
 }

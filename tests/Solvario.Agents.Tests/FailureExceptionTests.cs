@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Runtime.Serialization;
 using Solvario.Agents;
 using Xunit;
@@ -28,10 +29,19 @@ namespace Solvario.Agents.Tests
         [Fact]
         public void MessageShowsTheFailureNumberAndTheArguments()
         {
-            var failure = new FailureException(5, "disk", 7);
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var failure = new FailureException(5, "disk", 7, 2.5);
 
-            Assert.Equal("FailureException(FailureNumber=0x00000005, Arguments=disk;7)", failure.Message);
-            Assert.Equal(failure.Message, failure.ToString());
+                Assert.Equal("FailureException(FailureNumber=0x00000005, Arguments=disk;7;2.5)", failure.Message);
+                Assert.Equal(failure.Message, failure.ToString());
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
