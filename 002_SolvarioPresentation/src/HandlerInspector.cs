@@ -1,5 +1,7 @@
 namespace Solvario.Presentation {
 	using System;
+	using System.Diagnostics;
+	using System.Globalization;
 	using System.Reflection;
 
 	/// <summary>
@@ -29,7 +31,10 @@ namespace Solvario.Presentation {
 		/// <param name="message">A textual description of why the given
 		/// method was found to be invalid.</param>
 		protected void ReportInvalidHandler(MethodInfo methodInfo, string message) {
-
+			var text = string.Format(CultureInfo.InvariantCulture,
+				@"*** WARNING: Method '{0}' on type '{1}' is marked as view action handler, but does not comply with the requirements for view action handlers: {2}",
+				methodInfo.Name, methodInfo.ReflectedType.FullName, message);
+			Trace.TraceWarning(text);
 		}
 
 		/// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -135,6 +136,50 @@ namespace Solvario.Agents.Tests
                 Assert.Equal(1, agent.MaxExclusiveActive);
                 Assert.Equal(new[] { true, true }, agent.ParallelMet);
             }
+        }
+
+        private sealed class MisdeclaredAgent : Agent<TestEnvironment, AgentOptions>
+        {
+            public MisdeclaredAgent() : base(new TestEnvironment(), AgentOptions.Empty)
+            {
+            }
+
+            [MessageHandler]
+            private void _HandleTwoMessages(Message first, Message second)
+            {
+            }
+        }
+
+        private sealed class CollectingListener : TraceListener
+        {
+            public readonly ConcurrentQueue<String> Lines = new ConcurrentQueue<String>();
+
+            public override void Write(String message)
+            {
+                Lines.Enqueue(message);
+            }
+
+            public override void WriteLine(String message)
+            {
+                Lines.Enqueue(message);
+            }
+        }
+
+        [Fact]
+        public void AHandlerThatTakesTwoParametersIsReportedAsATraceWarningThatNamesIt()
+        {
+            var listener = new CollectingListener();
+            Trace.Listeners.Add(listener);
+            try
+            {
+                new MisdeclaredAgent().Dispose();
+            }
+            finally
+            {
+                Trace.Listeners.Remove(listener);
+            }
+
+            Assert.Contains(listener.Lines, line => line.Contains("WARNING: Method '_HandleTwoMessages'"));
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -13,11 +14,10 @@ namespace Solvario.Agents.Dispatcher
 
         protected void ReportInvalidHandler(MethodInfo methodInfo, String message)
         {
-            // The formatted text is built but goes nowhere, so rejected methods simply do not
-            // register.
             var text = String.Format(CultureInfo.InvariantCulture,
                 @"*** WARNING: Method '{0}' on type '{1}' is marked as agent handler, but does not comply with the requirements for agent handlers: {2}",
                 methodInfo.Name, methodInfo.ReflectedType.FullName, message);
+            Trace.TraceWarning(text);
         }
 
         /// <summary>
