@@ -16,7 +16,8 @@ namespace Solvario.Agents.Tests
             var printed = new ConcurrentQueue<String>();
             Func<Int32> ticks = () => printed.Count(line => line.StartsWith("-> TestMessage(", StringComparison.Ordinal));
 
-            using (var runtime = new MyRuntime())
+            var runtime = new MyRuntime();
+            using (runtime)
             {
                 runtime.Start();
                 runtime.Environment.MessageBus.Subscribe<Message>(msg => printed.Enqueue("-> " + msg));
@@ -26,14 +27,14 @@ namespace Solvario.Agents.Tests
                 Wait.Until(() => ticks() >= 3);
             }
 
-            // Ticks at 10 ms would never leave 200 ms quiet; one already under way when the timer
-            // was disposed may still arrive, so quiet is waited for rather than expected at once.
-            Wait.Until(() =>
-            {
-                var count = ticks();
-                Thread.Sleep(200);
-                return ticks() == count;
-            });
+            // Over about a hundred tick intervals, ticks that went on would add many; only one
+            // already under way when the timer was disposed may still arrive.
+            var afterDispose = ticks();
+            Thread.Sleep(1000);
+            Assert.InRange(ticks() - afterDispose, 0, 1);
+
+            // Ticks that went on must not stop only because their timer was collected.
+            GC.KeepAlive(runtime);
         }
     }
 }
