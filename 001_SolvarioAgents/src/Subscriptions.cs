@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 
 namespace Solvario.Agents
 {
@@ -7,7 +8,7 @@ namespace Solvario.Agents
     /// The subscribers of an agent or of the message bus. Publish walks a copy of the list, so a
     /// subscriber may subscribe or unsubscribe from its callback.
     /// </summary>
-    internal sealed class Subscriptions : IAdvertiser
+    internal sealed class Subscriptions
     {
         public IDisposable Subscribe<TMessage>(Action<TMessage> callback) where TMessage : Message
         {
@@ -20,8 +21,17 @@ namespace Solvario.Agents
                     callback(typedMessage);
             });
 
-            lock (mSync)
+            var lockTaken = false;
+            try
+            {
+                Monitor.Enter(mSyncSubscriptions, ref lockTaken);
                 mSubscriptions = new List<Subscription>(mSubscriptions) { subscription };
+            }
+            finally
+            {
+                if (lockTaken == true)
+                    Monitor.Exit(mSyncSubscriptions);
+            }
 
             return subscription;
         }
@@ -34,11 +44,19 @@ namespace Solvario.Agents
 
         private void _Remove(Subscription subscription)
         {
-            lock (mSync)
+            var lockTaken = false;
+            try
             {
+                Monitor.Enter(mSyncSubscriptions, ref lockTaken);
+
                 var subscriptions = new List<Subscription>(mSubscriptions);
                 subscriptions.Remove(subscription);
                 mSubscriptions = subscriptions;
+            }
+            finally
+            {
+                if (lockTaken == true)
+                    Monitor.Exit(mSyncSubscriptions);
             }
         }
 
@@ -60,7 +78,7 @@ namespace Solvario.Agents
             private readonly Subscriptions mOwner;
         }
 
-        private readonly Object mSync = new Object();
+        private readonly Object mSyncSubscriptions = new Object();
         private volatile List<Subscription> mSubscriptions = new List<Subscription>();
     }
 }

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace Solvario.Agents
@@ -18,11 +20,6 @@ namespace Solvario.Agents
             Verify.NotNull(environment, "environment");
 
             mEnvironment = environment;
-        }
-
-        protected TEnvironment Environment
-        {
-            get { return mEnvironment; }
         }
 
         /// <summary>
@@ -53,19 +50,28 @@ namespace Solvario.Agents
             }
             catch (MissingMethodException exception)
             {
-                throw new AgentSpawnException(String.Format("The agent type '{0}' does not provide a constructor taking (environment, options).", typeof(TAgent)), exception);
+                throw new AgentSpawnException(String.Format(CultureInfo.InvariantCulture, "The agent type '{0}' does not provide a constructor taking (environment, options).", typeof(TAgent)), exception);
             }
             catch (Exception exception)
             {
-                throw new AgentSpawnException(String.Format("The agent type '{0}' could not be spawned.", typeof(TAgent)), exception);
+                throw new AgentSpawnException(String.Format(CultureInfo.InvariantCulture, "The agent type '{0}' could not be spawned.", typeof(TAgent)), exception);
             }
 
             var runtimeEnvironment = mEnvironment as RuntimeEnvironment;
             if (runtimeEnvironment != null && MessageBusConnectedAttribute.IsDefined(agent.GetType()) == true)
                 runtimeEnvironment.MessageBus.Connect(agent);
 
-            lock (mAgents)
+            var lockTaken = false;
+            try
+            {
+                Monitor.Enter(mSyncAgents, ref lockTaken);
                 mAgents.Add(agent);
+            }
+            finally
+            {
+                if (lockTaken == true)
+                    Monitor.Exit(mSyncAgents);
+            }
 
             return agent;
         }
@@ -88,8 +94,17 @@ namespace Solvario.Agents
         protected override Task OnComplete(Boolean discardAvailableMessages)
         {
             Agent[] agents;
-            lock (mAgents)
+            var lockTaken = false;
+            try
+            {
+                Monitor.Enter(mSyncAgents, ref lockTaken);
                 agents = mAgents.ToArray();
+            }
+            finally
+            {
+                if (lockTaken == true)
+                    Monitor.Exit(mSyncAgents);
+            }
 
             foreach (var agent in agents)
                 agent.Complete(discardAvailableMessages);
@@ -103,6 +118,7 @@ namespace Solvario.Agents
         }
 
         private readonly TEnvironment mEnvironment;
+        private readonly Object mSyncAgents = new Object();
         private readonly List<Agent> mAgents = new List<Agent>();
     }
 }

@@ -8,20 +8,20 @@ namespace Solvario.Presentation
     /// </summary>
     public abstract class Controller<TViewModel> : Controller
     {
+        #region Constructors
+
         protected Controller(AgentEnvironment environment, AgentOptions options, IView view, TViewModel viewModel)
             : base(environment, options, view)
         {
             Verify.NotNull(viewModel, "viewModel");
 
-            mViewModel = viewModel;
             OnPresetViewModel(viewModel);
             view.Invoke(() => view.ViewModel = viewModel);
         }
 
-        protected TViewModel ViewModel
-        {
-            get { return mViewModel; }
-        }
+        #endregion
+
+        #region Interface
 
         /// <summary>
         /// Runs from the constructor, before the view model is set on the view.
@@ -30,6 +30,6 @@ namespace Solvario.Presentation
         {
         }
 
-        private readonly TViewModel mViewModel;
+        #endregion
     }
 }

@@ -96,6 +96,7 @@ namespace Solvario.Agents.Tests
         {
             public SpawnSubsystem(BusEnvironment environment) : base(environment)
             {
+                mEnvironment = environment;
             }
 
             protected override void OnLoad()
@@ -105,8 +106,10 @@ namespace Solvario.Agents.Tests
 
             protected override void OnCleanup()
             {
-                Environment.Log.Enqueue(typeof(TAgent).Name + " subsystem cleanup");
+                mEnvironment.Log.Enqueue(typeof(TAgent).Name + " subsystem cleanup");
             }
+
+            private readonly BusEnvironment mEnvironment;
         }
 
         private sealed class NoConstructorAgent : Agent<BusEnvironment, AgentOptions>
