@@ -4,7 +4,8 @@ using System.Reflection;
 namespace Solvario.Agents
 {
     /// <summary>
-    /// Marks an agent method that receives every posted message that is an instance of its parameter type.
+    /// Marks an agent method that receives every posted message that is an instance of its
+    /// parameter type.
     /// </summary>
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = false, Inherited = true)]
     public sealed class MessageHandlerAttribute : Attribute

@@ -4,7 +4,8 @@ using System.Reflection;
 namespace Solvario.Agents
 {
     /// <summary>
-    /// Marks an agent method that runs posted operations of its parameter type and returns their result.
+    /// Marks an agent method that runs posted operations of its parameter type and returns their
+    /// result.
     /// </summary>
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = false, Inherited = true)]
     public sealed class OperationHandlerAttribute : Attribute

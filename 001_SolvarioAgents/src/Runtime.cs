@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace Solvario.Agents
@@ -52,8 +53,17 @@ namespace Solvario.Agents
             var subsystem = (TSubsystem)Activator.CreateInstance(typeof(TSubsystem), mEnvironment);
             subsystem.Load();
 
-            lock (mSubsystems)
+            var lockTaken = false;
+            try
+            {
+                Monitor.Enter(mSyncSubsystems, ref lockTaken);
                 mSubsystems.Add(subsystem);
+            }
+            finally
+            {
+                if (lockTaken == true)
+                    Monitor.Exit(mSyncSubsystems);
+            }
         }
 
         protected virtual void OnStartup()
@@ -74,8 +84,17 @@ namespace Solvario.Agents
         protected override Task OnComplete(Boolean discardAvailableMessages)
         {
             List<Subsystem<TEnvironment>> subsystems;
-            lock (mSubsystems)
+            var lockTaken = false;
+            try
+            {
+                Monitor.Enter(mSyncSubsystems, ref lockTaken);
                 subsystems = new List<Subsystem<TEnvironment>>(mSubsystems);
+            }
+            finally
+            {
+                if (lockTaken == true)
+                    Monitor.Exit(mSyncSubsystems);
+            }
 
             subsystems.Reverse();
 
@@ -97,6 +116,7 @@ namespace Solvario.Agents
             OnCleanup();
         }
 
+        private readonly Object mSyncSubsystems = new Object();
         private readonly List<Subsystem<TEnvironment>> mSubsystems = new List<Subsystem<TEnvironment>>();
         private TEnvironment mEnvironment;
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace Solvario
 {
@@ -48,7 +49,10 @@ namespace Solvario
             if (type.IsSubclassOf(baseType) == true)
                 return;
 
-            throw new ArgumentException(message ?? String.Format("'{0}' is not derived from '{1}'.", type, baseType), paramName);
+            if (message != null)
+                throw new ArgumentException(message, paramName);
+            else
+                throw new ArgumentException(String.Format(CultureInfo.InvariantCulture, "'{0}' is not derived from '{1}'.", type, baseType), paramName);
         }
     }
 }

@@ -8,6 +8,8 @@ namespace Solvario.Presentation
     /// </summary>
     public abstract class Controller : Agent, IController
     {
+        #region Constructors
+
         protected Controller(AgentEnvironment environment, AgentOptions options, IView view)
             : base(environment, options)
         {
@@ -15,6 +17,10 @@ namespace Solvario.Presentation
 
             mView = view;
         }
+
+        #endregion
+
+        #region Interface
 
         public IView View
         {
@@ -46,6 +52,12 @@ namespace Solvario.Presentation
             View.Send(new CloseWindowAction(dialogResult));
         }
 
+        #endregion
+
+        #region Fields
+
         private readonly IView mView;
+
+        #endregion
     }
 }

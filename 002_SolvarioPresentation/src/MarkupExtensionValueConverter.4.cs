@@ -34,6 +34,11 @@ namespace Solvario.Presentation {
 
 		#region Constructors
 
+		/// <summary>
+		/// Initializes a new instance of the
+		/// <see cref="MarkupExtensionValueConverter{TThis, TFrom, TTo, TParameter}"/> class
+		/// with the rules that its conversions are handed on to.
+		/// </summary>
 		protected MarkupExtensionValueConverter() {
 
 			this.mRules = new Rules(this);
@@ -82,6 +87,11 @@ namespace Solvario.Presentation {
 		/// <summary>
 		/// Called to convert a value.
 		/// </summary>
+		/// <param name="value">The value to convert.</param>
+		/// <param name="targetType">The target type.</param>
+		/// <param name="parameter">The optional parameter.</param>
+		/// <param name="culture">The target culture.</param>
+		/// <returns>The converted value.</returns>
 		/// <remarks>
 		/// The default implementation returns <see cref="DependencyProperty.UnsetValue"/>.
 		/// </remarks>
@@ -93,6 +103,11 @@ namespace Solvario.Presentation {
 		/// <summary>
 		/// Called to convert a value back.
 		/// </summary>
+		/// <param name="value">The value to convert back.</param>
+		/// <param name="targetType">The target type.</param>
+		/// <param name="parameter">The optional parameter.</param>
+		/// <param name="culture">The target culture.</param>
+		/// <returns>The converted back value.</returns>
 		/// <remarks>
 		/// The default implementation returns <see cref="DependencyProperty.UnsetValue"/>.
 		/// </remarks>

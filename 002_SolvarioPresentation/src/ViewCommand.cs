@@ -8,6 +8,8 @@ namespace Solvario.Presentation
     /// </summary>
     public sealed class ViewCommand : ICommand
     {
+        #region Constructors
+
         public ViewCommand(Action execute, Func<bool> canExecute)
         {
             Verify.NotNull(execute, "execute");
@@ -15,6 +17,10 @@ namespace Solvario.Presentation
             mExecute = execute;
             mCanExecute = canExecute;
         }
+
+        #endregion
+
+        #region ICommand Implementation
 
         /// <summary>
         /// WPF asks again whenever it re-evaluates its commands.
@@ -35,7 +41,13 @@ namespace Solvario.Presentation
             mExecute();
         }
 
+        #endregion
+
+        #region Fields
+
         private readonly Action mExecute;
         private readonly Func<bool> mCanExecute;
+
+        #endregion
     }
 }

@@ -28,6 +28,9 @@ namespace Solvario.Presentation {
 		/// </summary>
 		/// <param name="viewType">The type to inspect.</param>
 		/// <returns>The handlers of the type and of its base types.</returns>
+		/// <exception cref="ArgumentNullException">
+		/// * - the <paramref name="viewType"/> argument is <c>null</c>.
+		/// </exception>
 		public static HandlerInfo[] Inspect(Type viewType) {
 
 			Verify.NotNull(viewType, "viewType", null);

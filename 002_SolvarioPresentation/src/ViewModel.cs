@@ -10,7 +10,13 @@ namespace Solvario.Presentation
     /// </summary>
     public abstract class ViewModel : INotifyPropertyChanged
     {
+        #region INotifyPropertyChanged Implementation
+
         public event PropertyChangedEventHandler PropertyChanged;
+
+        #endregion
+
+        #region Interface
 
         protected void RaisePropertyChanged<T>(Expression<Func<T>> property)
         {
@@ -22,5 +28,7 @@ namespace Solvario.Presentation
                 handler(this, new PropertyChangedEventArgs(((MemberExpression)property.Body).Member.Name));
             }
         }
+
+        #endregion
     }
 }

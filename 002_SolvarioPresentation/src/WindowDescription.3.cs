@@ -10,6 +10,8 @@ namespace Solvario.Presentation
         where TController : Controller<TViewModel>
         where TViewModel : new()
     {
+        #region Interface
+
         protected override ViewWindow OnCreateWindow()
         {
             return new TView();
@@ -19,5 +21,7 @@ namespace Solvario.Presentation
         {
             return new DefaultControllerFactory().SpawnController<TController, TViewModel>(view, environment, options);
         }
+
+        #endregion
     }
 }

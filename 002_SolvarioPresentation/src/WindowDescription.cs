@@ -9,6 +9,8 @@ namespace Solvario.Presentation
     /// </summary>
     public abstract class WindowDescription
     {
+        #region Interface
+
         public Window Window { get; private set; }
 
         /// <summary>
@@ -33,5 +35,7 @@ namespace Solvario.Presentation
         protected abstract ViewWindow OnCreateWindow();
 
         protected abstract IController OnSpawnController(IView view, AgentEnvironment environment, AgentOptions options);
+
+        #endregion
     }
 }

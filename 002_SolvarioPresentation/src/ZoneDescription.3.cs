@@ -12,6 +12,8 @@ namespace Solvario.Presentation
         where TController : Controller<TViewModel>
         where TViewModel : new()
     {
+        #region Interface
+
         public override Type ViewType
         {
             get { return typeof(TView); }
@@ -32,5 +34,7 @@ namespace Solvario.Presentation
 
             return factory.SpawnController(typeof(TController), view, dataContext, environment, options);
         }
+
+        #endregion
     }
 }

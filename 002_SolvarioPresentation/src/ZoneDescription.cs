@@ -11,6 +11,8 @@ namespace Solvario.Presentation
     /// </summary>
     public abstract class ZoneDescription : ICloneable
     {
+        #region Interface
+
         public abstract Type ViewType { get; }
 
         public FrameworkElement Control { get; private set; }
@@ -49,6 +51,14 @@ namespace Solvario.Presentation
             }
         }
 
+        protected abstract ViewUserControl OnCreateControl();
+
+        protected abstract IController OnSpawnController(IView view, object dataContext, AgentEnvironment environment, AgentOptions options);
+
+        #endregion
+
+        #region ICloneable Implementation
+
         /// <summary>
         /// The clone keeps what was set on the description and is not created.
         /// </summary>
@@ -61,10 +71,12 @@ namespace Solvario.Presentation
             return clone;
         }
 
-        protected abstract ViewUserControl OnCreateControl();
+        #endregion
 
-        protected abstract IController OnSpawnController(IView view, object dataContext, AgentEnvironment environment, AgentOptions options);
+        #region Fields
 
         private IController mController;
+
+        #endregion
     }
 }

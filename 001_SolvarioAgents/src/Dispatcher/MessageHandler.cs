@@ -88,7 +88,13 @@ namespace Solvario.Agents.Dispatcher
 
         private Delegate _Handler
         {
-            get { return (Delegate)Callback ?? AsyncCallback; }
+            get
+            {
+                if (Callback != null)
+                    return Callback;
+                else
+                    return AsyncCallback;
+            }
         }
 
         /// <summary>

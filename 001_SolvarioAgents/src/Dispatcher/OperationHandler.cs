@@ -101,7 +101,13 @@ namespace Solvario.Agents.Dispatcher
         /// </summary>
         private IAgent _Agent
         {
-            get { return ((Delegate)Callback ?? AsyncCallback).Target as IAgent; }
+            get
+            {
+                if (Callback != null)
+                    return Callback.Target as IAgent;
+                else
+                    return AsyncCallback.Target as IAgent;
+            }
         }
     }
 }

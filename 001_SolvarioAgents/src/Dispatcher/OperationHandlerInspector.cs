@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Reflection;
 using System.Threading.Tasks;
 
@@ -46,7 +47,7 @@ namespace Solvario.Agents.Dispatcher
 
             if (methodInfo.ReturnType != returnType)
             {
-                ReportInvalidHandler(methodInfo, String.Format(@"The method does not return '{0}'.", returnType));
+                ReportInvalidHandler(methodInfo, String.Format(CultureInfo.InvariantCulture, @"The method does not return '{0}'.", returnType));
                 return null;
             }
 
