@@ -59,12 +59,11 @@ namespace Solvario.Agents {
         /// </summary>
         /// <param name="a">One instance</param>
         /// <param name="b">Another instance</param>
-        /// <returns>True unless either instance is null</returns>
+        /// <returns>True if both instances are null or neither is</returns>
         public static bool operator ==(Empty a, Empty b) {
             // ReferenceEquals is used because == here would call this operator again and recurse.
-            // A null on either side, even both, gives false, so (Empty)null == null is false; any
-            // two non-null references are equal.
-            if (ReferenceEquals(a, null) || ReferenceEquals(b, null)) return false;
+            // A null equals only another null; any two non-null references are equal.
+            if (ReferenceEquals(a, null) || ReferenceEquals(b, null)) return ReferenceEquals(a, b);
             return true;
         }
 
@@ -73,10 +72,10 @@ namespace Solvario.Agents {
         /// </summary>
         /// <param name="a">One instance</param>
         /// <param name="b">Another instance</param>
-        /// <returns>False unless either instance is null</returns>
+        /// <returns>False if both instances are null or neither is</returns>
         public static bool operator !=(Empty a, Empty b) {
-            // Exact negation of == for every input, including two nulls, which give true here.
-            if (ReferenceEquals(a, null) || ReferenceEquals(b, null)) return true;
+            // Exact negation of == for every input, including two nulls, which give false here.
+            if (ReferenceEquals(a, null) || ReferenceEquals(b, null)) return !ReferenceEquals(a, b);
             return false;
         }
 

@@ -6,7 +6,7 @@ namespace Solvario.Agents.Tests
     public sealed class EmptyAndUnitTests
     {
         [Fact]
-        public void EmptyEqualsEveryEmptyButNullNeverEquals()
+        public void EmptyEqualsEveryEmptyAndNullEqualsOnlyNull()
         {
             Empty none = null;
 
@@ -14,8 +14,9 @@ namespace Solvario.Agents.Tests
             Assert.False(Empty.Instance.Equals(none));
             Assert.True(Empty.Instance == Empty.Instance.Clone());
             Assert.False(none == Empty.Instance);
-            Assert.False(none == null);
-            Assert.True(none != null);
+            Assert.True(none == null);
+            Assert.False(none != null);
+            Assert.True(Empty.Instance != none);
             Assert.False(Empty.Instance != Empty.Instance);
         }
 
