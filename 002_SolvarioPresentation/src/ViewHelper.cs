@@ -46,10 +46,11 @@ namespace Solvario.Presentation
                 var operation = dispatcherObject.Dispatcher.BeginInvoke(DispatcherPriority.Normal, action);
                 var source = new TaskCompletionSource();
 
-                // The task completes whatever happens to the operation, so an exception thrown by
-                // the action does not fault the task.
-                operation.Completed +=
-                    (sender, e) => { source.SignalCompletion(); };
+                // The task completes whatever happens to the operation, also when it ran or was
+                // aborted before this line, so an exception thrown by the action does not fault
+                // the task.
+                operation.Task.ContinueWith(
+                    task => { source.SignalCompletion(); }, TaskScheduler.Default);
 
                 return source.Task;
             }

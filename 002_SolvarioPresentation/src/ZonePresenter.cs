@@ -169,8 +169,8 @@ namespace Solvario.Presentation
 
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
-            // Unsubscribed after the first Loaded, so reloading does not rebuild content that was
-            // torn down on Unloaded.
+            // Unsubscribed until the next Unloaded, so a second Loaded without one in between does
+            // not build the content twice.
             Loaded -= OnLoaded;
 
             _UpdateContent(null, Content);
@@ -178,7 +178,9 @@ namespace Solvario.Presentation
 
         private void OnUnloaded(object sender, RoutedEventArgs e)
         {
-            // Completes the current content whenever the control is unloaded.
+            // Completes the current content whenever the control is unloaded; the next Loaded
+            // builds it again.
+            Loaded += OnLoaded;
             _UpdateContent(Content, null);
         }
 
