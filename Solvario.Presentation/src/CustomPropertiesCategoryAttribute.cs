@@ -14,7 +14,7 @@ namespace Solvario.Presentation {
 		/// Initializes a new instance of the <see cref="CustomPropertiesCategoryAttribute"/> class.
 		/// </summary>
 		public CustomPropertiesCategoryAttribute()
-			: base("Custom Properties") {
+			: base(Designer.CustomPropertiesCategory) {
 
 		}
 

@@ -162,7 +162,7 @@ namespace Solvario.Agents.Dispatcher
             {
                 BoundedCapacity = 1,
                 MaxMessagesPerTask = AgentGlobals.MaxMessagesPerTask,
-                MaxDegreeOfParallelism = 1,
+                MaxDegreeOfParallelism = ParallelismLevel.NoParallelism,
                 NameFormat = "AgentDispatcher-InitializeActionBlock: Id={1}",
                 TaskScheduler = mSchedulerPair.ExclusiveScheduler
             };
