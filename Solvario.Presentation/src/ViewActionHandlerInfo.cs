@@ -69,12 +69,10 @@ namespace Solvario.Presentation {
 				});
 
 			// Activator is used because the closed handler type is not known at compile time.
-			var concreteHandler = (IHandler)Activator.CreateInstance(
+			return (IHandler)Activator.CreateInstance(
 				concreteHandlerType, new object[] {
 					delegateFunc,
 				});
-
-			return concreteHandler;
 		}
 
 		#endregion

@@ -82,9 +82,8 @@ namespace Solvario.Presentation
         internal static ViewDispatcher CreateDispatcher(object target)
         {
             var handlers = ViewInspector.Inspect(target.GetType());
-            var dispatcher = new ViewDispatcher(handlers, target);
 
-            return dispatcher;
+            return new ViewDispatcher(handlers, target);
         }
 
         internal static void SetupViewActionEventHandler(UIElement element, ViewDispatcher dispatcher)

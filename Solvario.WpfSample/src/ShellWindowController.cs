@@ -25,7 +25,7 @@ namespace Solvario.Samples
         /// </summary>
         private void _HandleOpenDialogCommand()
         {
-            var lResult = ShowDialog<SampleDialogDescription>();
+            ShowDialog<SampleDialogDescription>();
         }
     }
 }

@@ -234,8 +234,7 @@ namespace Solvario.Agents.Dispatcher
             public Boolean Match(Message message)
             {
                 // Uses an instance-of test, so subtypes of the handler's parameter type match too.
-                var matches = mType.IsInstanceOfType(message);
-                return matches;
+                return mType.IsInstanceOfType(message);
             }
 
             public void Post(Message message)

@@ -20,14 +20,12 @@ namespace Solvario.Agents.Dispatcher
 
             // Under contention the factory may run more than once for the same type. Only one
             // result is stored, and the runs are harmless because inspection has no side effects.
-            var handleInfos = sCache.GetOrAdd(targetType, type => _GetHandlerInfos(targetType));
-            return handleInfos;
+            return sCache.GetOrAdd(targetType, type => _GetHandlerInfos(type));
         }
 
         private static HandlerInfo[] _GetHandlerInfos(Type type)
         {
-            var result = _EnumerateHandlerInfos(type);
-            return result.ToArray();
+            return _EnumerateHandlerInfos(type).ToArray();
         }
 
         /// <summary>

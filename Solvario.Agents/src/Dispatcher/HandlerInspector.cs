@@ -93,8 +93,7 @@ namespace Solvario.Agents.Dispatcher
         /// </summary>
         protected Boolean IsAsync(MethodInfo methodInfo)
         {
-            var attributeType = typeof(AsyncStateMachineAttribute);
-            return Attribute.IsDefined(methodInfo, attributeType);
+            return Attribute.IsDefined(methodInfo, typeof(AsyncStateMachineAttribute));
         }
     }
 }
