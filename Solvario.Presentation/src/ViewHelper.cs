@@ -59,7 +59,7 @@ namespace Solvario.Presentation
         public static void Send(UIElement element, ViewAction viewAction)
         {
             Verify.NotNull(element, "element");
-            Verify.NotNull(viewAction, "action");
+            Verify.NotNull(viewAction, "viewAction");
 
             // The event is raised on the interface thread at the element and routes from there.
             Invoke(element, () =>
@@ -71,7 +71,7 @@ namespace Solvario.Presentation
         public static Task SendAsync(UIElement element, ViewAction viewAction)
         {
             Verify.NotNull(element, "element");
-            Verify.NotNull(viewAction, "action");
+            Verify.NotNull(viewAction, "viewAction");
 
             return InvokeAsync(element, () =>
             {

@@ -17,7 +17,7 @@ namespace Solvario.Agents.Dispatcher
 
         public MessageHandler(Func<TMessage, Task> asyncCallback)
         {
-            Verify.NotNull(asyncCallback, "AsyncCallback");
+            Verify.NotNull(asyncCallback, "asyncCallback");
             AsyncCallback = asyncCallback;
         }
 
